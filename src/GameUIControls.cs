@@ -109,7 +109,7 @@ public class GameUIControls : MonoBehaviour {
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 			// Escape goes back to the menu from any screen that is not active play. Time scale is
 			// reset first because it may still be 0 after a pause.
-			if(GameController.finish || GameController.gameOver || GameController.Pause || PlayerCamera.CameraState == PlayerCamera.CamStates.Overview){
+			if(GameController.finish || GameController.gameOver || GameController.Pause || PlayerCamera.CameraState == PlayerCamera.CamStates.free){
 				Time.timeScale = 1f;
 				Application.LoadLevel(0);
 			}else if(!GameController.Pause){
@@ -170,7 +170,7 @@ public class GameUIControls : MonoBehaviour {
 			                                              (scoreInitScale.y +scaleFactor),scoreInitScale.z);
 			// The sound plays only when a life is gained during play, not when one is lost or
 			// while the overview camera is shown.
-			if((oldLives < GameController.lives) && PlayerCamera.CameraState != PlayerCamera.CamStates.Overview){
+			if((oldLives < GameController.lives) && PlayerCamera.CameraState != PlayerCamera.CamStates.free){
 				SoundManager.instance.PlaySingle(penguinScr);
 			}
 			oldLives = GameController.lives;
@@ -253,7 +253,7 @@ public class GameUIControls : MonoBehaviour {
 		if (paused == false && 
 		    (!GameController.finish && 
 		 !GameController.gameOver &&
-		PlayerCamera.CameraState != PlayerCamera.CamStates.Overview)) {
+		PlayerCamera.CameraState != PlayerCamera.CamStates.free)) {
 			PauseGame();
 		}
 	}

@@ -36,6 +36,7 @@ public class PlayerCamera : MonoBehaviour {
 		follow,
 		shake,
 		finish,
+		Win,
 	}
 
 	// Портал на пінгвіні
