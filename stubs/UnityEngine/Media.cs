@@ -24,7 +24,10 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		/// <summary>Whether the object's position is inside the main camera's view.</summary>
+		/// <summary>The size of the drawn box around the object's position.</summary>
+		public Vector3 size = Vector3.one;
+
+		/// <summary>Whether any of that box is inside the main camera's view.</summary>
 		public bool isVisible
 		{
 			get
@@ -33,7 +36,7 @@ namespace UnityEngine
 				if(cam == null || !enabled || !gameObject.activeInHierarchy) return false;
 				Vector3 d = transform.position - cam.transform.position;
 				float half = cam.HalfHeight(d.z);
-				return d.z > cam.nearClipPlane && Math.Abs(d.y) <= half && Math.Abs(d.x) <= half * cam.aspect;
+				return d.z > cam.nearClipPlane && Math.Abs(d.y) <= half + size.y / 2 && Math.Abs(d.x) <= half * cam.aspect + size.x / 2;
 			}
 		}
 	}

@@ -23,8 +23,19 @@ namespace UnityEngine
 		public bool isTrigger;
 		public Vector3 center;
 		internal virtual Vector3 extents { get { return Vector3.one * 0.5f; } }
-		internal Vector3 min { get { return transform.position + center - extents; } }
-		internal Vector3 max { get { return transform.position + center + extents; } }
+		internal Vector3 min { get { return transform.position + center - worldExtents; } }
+		internal Vector3 max { get { return transform.position + center + worldExtents; } }
+
+		// Half the size of the axis-aligned box around the turned one.
+		Vector3 worldExtents
+		{
+			get
+			{
+				Quaternion r = transform.rotation;
+				Vector3 e = extents, x = r * new Vector3(e.x, 0, 0), y = r * new Vector3(0, e.y, 0), z = r * Vector3.forward * e.z;
+				return new Vector3(Math.Abs(x.x) + Math.Abs(y.x) + Math.Abs(z.x), Math.Abs(x.y) + Math.Abs(y.y) + Math.Abs(z.y), Math.Abs(x.z) + Math.Abs(y.z) + Math.Abs(z.z));
+			}
+		}
 		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 	}
 
