@@ -65,17 +65,24 @@ public static class Scenes
 		menu.loading = Node("Loading", 0, 0, menu.transform);
 		menu.loading.SetActive(false);
 
-		for(int i = 1; i < Engine.scenes.Count; i++)
-		{
-			var button = Add<ButtonLevel>("Level_" + i, i * 100, 300);
-			button.stars0 = stars[0];
-			button.stars1 = stars[1];
-			button.stars2 = stars[2];
-			button.stars3 = stars[3];
-			Node("lock", 0, 0, button.transform);
-			Add<Text>("Text", 0, 0, button.transform).text = i.ToString();
-			Add<Image>("Image", 0, 0, button.transform);
-		}
+		for(int i = 1; i < Engine.scenes.Count; i++) Button("Level_" + i);
+	}
+
+	/// <summary>A level button with its lock, Text and Image, woken once whole.</summary>
+	public static ButtonLevel Button(string name)
+	{
+		var go = Node(name);
+		go.SetActive(false);
+		var button = go.AddComponent<ButtonLevel>();
+		button.stars0 = stars[0];
+		button.stars1 = stars[1];
+		button.stars2 = stars[2];
+		button.stars3 = stars[3];
+		Node("lock", 0, 0, button.transform);
+		Add<Text>("Text", 0, 0, button.transform);
+		Add<Image>("Image", 0, 0, button.transform);
+		go.SetActive(true);
+		return button;
 	}
 
 	public static void Level()

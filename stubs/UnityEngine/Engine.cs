@@ -23,13 +23,12 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static float fixedTime;
 
-		/// <summary>Drops every object, saved pref and timer, then loads scene 0 as the player does at launch.</summary>
+		/// <summary>Drops every object and timer, then loads scene 0 as the player does at launch.</summary>
 		public static void Start()
 		{
 			foreach(GameObject o in objects.ToArray()) Remove(o);
 			coroutines.Clear();
 			destroyQueue.Clear();
-			PlayerPrefs.DeleteAll();
 			Input.mouseHeld = false;
 			Input.EndFrame();
 			Time.timeScale = 1;

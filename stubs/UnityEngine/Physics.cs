@@ -91,6 +91,7 @@ namespace UnityEngine
 		{
 			float dt = Time.fixedDeltaTime;
 			List<Collider> colliders = Engine.Live<Collider>().Where(c => c.enabled).ToList();
+			var pushed = new HashSet<Tuple<Collider, Collider>>();
 			foreach(Rigidbody body in Engine.Live<Rigidbody>())
 			{
 				if(!body.isKinematic)
@@ -101,7 +102,7 @@ namespace UnityEngine
 					{
 						foreach(Collider other in colliders.Where(c => !c.isTrigger && c.transform.root != body.transform.root))
 						{
-							PushOut(body, own, other);
+							if(PushOut(body, own, other)) pushed.Add(Tuple.Create(own, other));
 						}
 					}
 				}
@@ -115,8 +116,9 @@ namespace UnityEngine
 				for(int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
-					if(a.transform.root == b.transform.root || (!a.attachedRigidbody && !b.attachedRigidbody) || !Overlap(a, b) || !a || !b) continue;
 					var pair = Tuple.Create(a, b);
+					bool known = touching.Contains(pair) || triggered.Contains(pair) || pushed.Contains(pair) || pushed.Contains(Tuple.Create(b, a));
+					if(a.transform.root == b.transform.root || (!a.attachedRigidbody && !b.attachedRigidbody) || !Overlap(a, b, known ? 0.01f : -1e-4f) || !a || !b) continue;
 					if(a.isTrigger || b.isTrigger)
 					{
 						nowTriggered.Add(pair);
@@ -159,19 +161,20 @@ namespace UnityEngine
 		static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
 		static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
 
-		// Boxes that touch, within a hair, so that a body resting on the ground stays in contact.
-		static bool Overlap(Collider a, Collider b)
+		// Boxes that overlap by more than -margin: a contact begins on entering a box and lasts
+		// while the boxes are within a hair, so that a body resting on the ground stays in contact.
+		static bool Overlap(Collider a, Collider b, float margin)
 		{
 			Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
 			for(int k = 0; k < 3; k++)
 			{
-				if(amax[k] < bmin[k] - 0.01f || bmax[k] < amin[k] - 0.01f) return false;
+				if(amax[k] <= bmin[k] - margin || bmax[k] <= amin[k] - margin) return false;
 			}
 			return true;
 		}
 
 		// Moves the body out along the axis of least overlap and stops its velocity into the box.
-		static void PushOut(Rigidbody body, Collider own, Collider other)
+		static bool PushOut(Rigidbody body, Collider own, Collider other)
 		{
 			Vector3 amin = own.min, amax = own.max, bmin = other.min, bmax = other.max;
 			float least = float.MaxValue, push = 0;
@@ -179,7 +182,7 @@ namespace UnityEngine
 			for(int k = 0; k < 3; k++)
 			{
 				float down = amax[k] - bmin[k], up = bmax[k] - amin[k];
-				if(down <= 0 || up <= 0) return;
+				if(down <= 0 || up <= 0) return false;
 				if(down < least) { least = down; axis = k; push = -down; }
 				if(up < least) { least = up; axis = k; push = up; }
 			}
@@ -188,6 +191,7 @@ namespace UnityEngine
 			if(v[axis] * push < 0) v[axis] = 0;
 			body.transform.position = p;
 			body.velocity = v;
+			return true;
 		}
 
 		/// <summary>The nearest solid box along the ray within maxDistance; a box holding the origin is not seen.</summary>

@@ -81,6 +81,11 @@ namespace Soomla.Store
 			balances[Find(itemId).ItemId] = GetItemBalance(itemId) + amount;
 		}
 
+		public static void TakeItem(string itemId, int amount)
+		{
+			GiveItem(itemId, -amount);
+		}
+
 		static VirtualGood Find(string itemId)
 		{
 			VirtualGood good = SoomlaStore.Assets == null ? null : SoomlaStore.Assets.GetGoods().FirstOrDefault(g => g.ItemId == itemId);

@@ -1,0 +1,110 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The game's state is static, as in Unity, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Plays the host's part: the example's scenes, the mouse, the keys and the frames.</summary>
+static class Play
+{
+	public static GameUIControls ui;
+	public static PlayerControl penguin { get { return GameController.PenguinControl; } }
+	public static Rigidbody body { get { return penguin.GetComponent<Rigidbody>(); } }
+	public static SoundManager sound { get { return SoundManager.instance; } }
+
+	public static void Menu(bool keepPrefs = false)
+	{
+		if(!keepPrefs) PlayerPrefs.DeleteAll();
+		Scenes.Register();
+		Engine.Start();
+		Engine.Frame();
+	}
+
+	/// <summary>The level's overview screen, reached from the menu.</summary>
+	public static GameUIControls Level(int level = 1, bool keepPrefs = false)
+	{
+		Menu(keepPrefs);
+		Application.LoadLevel(level);
+		Engine.Run(0.04f);
+		return ui = GameObject.Find("UI").GetComponent<GameUIControls>();
+	}
+
+	public static GameUIControls Playing()
+	{
+		Level();
+		ui.PlayButton();
+		Engine.Frame();
+		return ui;
+	}
+
+	public static void Hold(float seconds)
+	{
+		Input.mouseHeld = true;
+		Engine.Run(seconds);
+		Input.mouseHeld = false;
+		Engine.Frame();
+	}
+
+	public static void Key(KeyCode key)
+	{
+		Input.PressKey(key);
+		Engine.Frame();
+	}
+
+	/// <summary>Puts the penguin somewhere with the camera beside it, so it stays on screen.</summary>
+	public static void MovePenguin(float x, float y)
+	{
+		penguin.transform.position = new Vector3(x, y, 0);
+		Camera.main.transform.position = new Vector3(x + 2, y, Camera.main.transform.position.z);
+		Engine.Frame();
+	}
+
+	/// <summary>Puts the penguin far below the camera's view, for the scripts to see on the next frame.</summary>
+	public static void Hide()
+	{
+		penguin.transform.position = new Vector3(penguin.transform.position.x, -50, 0);
+		Engine.Run(0.04f);
+	}
+
+	/// <summary>A script on a new object, set up before it wakes.</summary>
+	public static T Spawn<T>(string name, float x, float y, Action<T> setup = null) where T : Component
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		go.transform.position = new Vector3(x, y, 0);
+		var c = go.AddComponent<T>();
+		if(setup != null) setup(c);
+		go.SetActive(true);
+		return c;
+	}
+
+	public static BoxCollider Box(string name, float x, float y, float width, float height, bool trigger = false)
+	{
+		var box = Spawn<BoxCollider>(name, x, y, b => b.size = new Vector3(width, height, 4));
+		box.isTrigger = trigger;
+		return box;
+	}
+
+	public static GameObject Child(Component parent, string name)
+	{
+		return parent.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+	}
+
+	public static int Count(Action<JPEventHandler.EventHandler> subscribe, Action<JPEventHandler.EventHandler> unsubscribe, Action run)
+	{
+		int raised = 0;
+		JPEventHandler.EventHandler handler = () => raised++;
+		subscribe(handler);
+		try
+		{
+			run();
+		}
+		finally
+		{
+			unsubscribe(handler);
+		}
+		return raised;
+	}
+}
