@@ -165,9 +165,9 @@ public static class Scenes
 		control.SmokeFX = Engine.Prefab(new GameObject("Smoke"));
 	}
 
-	public static item Coin(float x, float y)
+	public static item Coin(float x, float y, string name = "coin")
 	{
-		var coin = Add<item>("coin", x, y);
+		var coin = Add<item>(name, x, y);
 		coin.Value = 10;
 		Box(coin.gameObject, 1, 1, true);
 		Add<MeshRenderer>("geom", x, y, coin.transform);
