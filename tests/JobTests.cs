@@ -169,6 +169,7 @@ public class JobTests
 	public void Finish_totals_the_score_saves_the_best_and_shows_the_finish_screen()
 	{
 		var ui = Play.Playing();
+		Play.Hold(0.1f);
 		GameController.Score = 60;
 		Play.MovePenguin(149, 1);
 		Play.body.velocity = new Vector3(25, 0, 0);
@@ -187,6 +188,7 @@ public class JobTests
 		Assert.Equal("New High Score!", ui.newHStext.text);
 		Assert.Equal(new[] { "star", "star", "no star" }, new[] { ui.star1, ui.star2, ui.star3 }.Select(s => s.sprite.name));
 		Assert.False(GameController.Penguin.activeSelf);
+		Assert.Contains(Play.sound.jetState, new[] { SoundManager.JetStates.stop, SoundManager.JetStates.off });
 	}
 
 	[Fact]

@@ -225,6 +225,16 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void Escape_on_the_overview_goes_to_the_menu()
+	{
+		Play.Level();
+		Play.Key(KeyCode.Escape);
+		Engine.Frame();
+
+		Assert.Equal(0, Application.loadedLevel);
+	}
+
+	[Fact]
 	public void A_return_from_the_background_pauses_play_but_not_the_overview()
 	{
 		var ui = Play.Level();

@@ -166,7 +166,7 @@ namespace UnityEngine
 	{
 	}
 
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum FontStyle { Normal }
 
 	public class Font : Object
 	{

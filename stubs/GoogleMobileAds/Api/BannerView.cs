@@ -6,9 +6,7 @@ namespace GoogleMobileAds.Api
 {
 	public class AdSize
 	{
-		public static readonly AdSize SmartBanner = new AdSize(-1, -2);
-		public int Width, Height;
-		public AdSize(int width, int height) { Width = width; Height = height; }
+		public static readonly AdSize SmartBanner = new AdSize();
 	}
 
 	public class AdRequest
