@@ -32,7 +32,7 @@ public static class Scenes
 		return Node(name, x, y, parent).AddComponent<T>();
 	}
 
-	static BoxCollider Box(GameObject go, float width, float height, bool trigger)
+	public static BoxCollider Box(GameObject go, float width, float height, bool trigger)
 	{
 		var box = go.AddComponent<BoxCollider>();
 		box.size = new Vector3(width, height, 4);

@@ -82,9 +82,7 @@ static class Play
 
 	public static BoxCollider Box(string name, float x, float y, float width, float height, bool trigger = false)
 	{
-		var box = Spawn<BoxCollider>(name, x, y, b => b.size = new Vector3(width, height, 4));
-		box.isTrigger = trigger;
-		return box;
+		return Scenes.Box(Scenes.Node(name, x, y), width, height, trigger);
 	}
 
 	public static GameObject Child(Component parent, string name)

@@ -92,11 +92,18 @@ namespace UnityEngine
 		/// <summary>Sends a message by name to every awake script, as the player does with OnApplicationPause.</summary>
 		public static void Broadcast(string message, object arg = null)
 		{
+			foreach(MonoBehaviour b in Scripts()) Send(b, message, arg);
+		}
+
+		// The awake, enabled scripts of live objects, each checked as its turn comes, so that one
+		// switched off or destroyed earlier in the same pass is left out.
+		static IEnumerable<MonoBehaviour> Scripts()
+		{
 			foreach(GameObject o in objects.ToArray())
 			{
 				foreach(MonoBehaviour b in o.components.OfType<MonoBehaviour>().ToArray())
 				{
-					if(b.awoken && b.enabled && o.activeInHierarchy && !o.pendingDestroy) Send(b, message, arg);
+					if(b.awoken && b.enabled && o.activeInHierarchy && !o.pendingDestroy) yield return b;
 				}
 			}
 		}
@@ -151,16 +158,10 @@ namespace UnityEngine
 
 		static void StartAll()
 		{
-			foreach(GameObject o in objects.ToArray())
+			foreach(MonoBehaviour b in Scripts().Where(b => !b.started))
 			{
-				foreach(MonoBehaviour b in o.components.OfType<MonoBehaviour>().ToArray())
-				{
-					if(b.awoken && !b.started && b.enabled && o.activeInHierarchy && !o.pendingDestroy)
-					{
-						b.started = true;
-						Send(b, "Start", null);
-					}
-				}
+				b.started = true;
+				Send(b, "Start", null);
 			}
 		}
 
