@@ -59,6 +59,37 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void A_script_error_is_logged_and_the_frame_goes_on_so_exit_still_leaves_the_level()
+	{
+		var ui = Play.Playing();
+		var prefab = Engine.Prefab(Scenes.Coin(0, 0).gameObject).transform;
+		Play.Spawn<GenerationItems>("Generator", 0, 0, g => { g.coin = prefab; g.Generation_ON = true; });
+		TextWriter stderr = Console.Error;
+		var log = new StringWriter();
+		Console.SetError(log);
+		try
+		{
+			// Once the finished penguin is off screen, its Root is gone and the spawner throws each frame.
+			Play.Hold(0.1f);
+			Play.MovePenguin(149, 1);
+			Play.body.velocity = new Vector3(25, 0, 0);
+			Engine.Run(4.5f);
+			ui.ExitGame();
+			Engine.Frame();
+		}
+		finally
+		{
+			Console.SetError(stderr);
+		}
+		Assert.Contains("NullReferenceException", log.ToString());
+		Assert.Contains("GenerationItems.Update", log.ToString());
+		Assert.Equal(0, Application.loadedLevel);
+		GameObject.Find("Level_1").GetComponent<ButtonLevel>().LoadLevel();
+		Engine.Frame();
+		Assert.Equal(1, Application.loadedLevel);
+	}
+
+	[Fact]
 	public void A_lower_total_keeps_the_best_and_progress_is_never_lowered()
 	{
 		PlayerPrefs.DeleteAll();

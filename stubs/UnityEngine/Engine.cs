@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -128,7 +127,8 @@ namespace UnityEngine
 			}
 			catch(TargetInvocationException e)
 			{
-				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				// As in Unity, a script's error is logged and the loop goes on.
+				Debug.LogError(e.InnerException + "\n  in " + b.GetType().Name + "." + name + " of " + b.name);
 			}
 		}
 
