@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -88,6 +89,23 @@ static class Play
 	public static GameObject Child(Component parent, string name)
 	{
 		return parent.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+	}
+
+	/// <summary>What the run writes to the error output, where the engine logs.</summary>
+	public static string Errors(Action run)
+	{
+		TextWriter stderr = Console.Error;
+		var log = new StringWriter();
+		Console.SetError(log);
+		try
+		{
+			run();
+		}
+		finally
+		{
+			Console.SetError(stderr);
+		}
+		return log.ToString();
 	}
 
 	public static int Count(Action<JPEventHandler.EventHandler> subscribe, Action<JPEventHandler.EventHandler> unsubscribe, Action run)

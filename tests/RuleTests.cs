@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using ChartboostSDK;
 using Soomla.Store;
@@ -64,10 +63,7 @@ public class RuleTests
 		var ui = Play.Playing();
 		var prefab = Engine.Prefab(Scenes.Coin(0, 0).gameObject).transform;
 		Play.Spawn<GenerationItems>("Generator", 0, 0, g => { g.coin = prefab; g.Generation_ON = true; });
-		TextWriter stderr = Console.Error;
-		var log = new StringWriter();
-		Console.SetError(log);
-		try
+		string log = Play.Errors(() =>
 		{
 			// Once the finished penguin is off screen, its Root is gone and the spawner throws each frame.
 			Play.Hold(0.1f);
@@ -76,13 +72,9 @@ public class RuleTests
 			Engine.Run(4.5f);
 			ui.ExitGame();
 			Engine.Frame();
-		}
-		finally
-		{
-			Console.SetError(stderr);
-		}
-		Assert.Contains("NullReferenceException", log.ToString());
-		Assert.Contains("GenerationItems.Update", log.ToString());
+		});
+		Assert.Contains("NullReferenceException", log);
+		Assert.Contains("GenerationItems.Update", log);
 		Assert.Equal(0, Application.loadedLevel);
 		GameObject.Find("Level_1").GetComponent<ButtonLevel>().LoadLevel();
 		Engine.Frame();
@@ -123,18 +115,7 @@ public class RuleTests
 	public void A_misnamed_level_button_logs_an_error()
 	{
 		Play.Menu();
-		TextWriter stderr = Console.Error;
-		var log = new StringWriter();
-		Console.SetError(log);
-		try
-		{
-			Scenes.Button("Level1");
-		}
-		finally
-		{
-			Console.SetError(stderr);
-		}
-		Assert.Contains("wrong button name Level1", log.ToString());
+		Assert.Contains("wrong button name Level1", Play.Errors(() => Scenes.Button("Level1")));
 	}
 
 	[Fact]
