@@ -33,7 +33,7 @@ public class AnimBlock : MonoBehaviour {
 		this.zTransform = this.transform.position.z;
 
 		this.itemMesh = this.GetComponent<MeshRenderer>();
-		this.meshRender = this.itemMesh.GetComponent<Renderer>();
+		this.meshRender = this.GetComponent<Renderer>();
 	}
 
 	void Update()

@@ -132,8 +132,11 @@ public class GameController : MonoBehaviour {
     }
 
 	void Update() {
-		// Needs Penguin, which is only set when an object named "Penguin" exists in the scene.
-		playerCurPosX = Penguin.transform.position.x;
+		// Penguin is only set when an object named "Penguin" exists in the scene; without one the
+		// progress keeps its last value and the rest of Update still runs.
+		if (Penguin != null) {
+			playerCurPosX = Penguin.transform.position.x;
+		}
 		
 		// Progress from 0 to 1 along x. For example, start 0, finish 200 and player at 50 gives
 		// 0.25. Clamp01 holds it in range before the start and past the finish.
@@ -183,6 +186,7 @@ public class GameController : MonoBehaviour {
 					touchBegan = false;
 				} else if (Input.GetTouch (0).phase == TouchPhase.Ended) {
 					touchEnded = true;
+					touchBegan = false;
 					touchMoved = false;
 					touchStationary = false;
 					touchDelta = Vector2.zero;
@@ -202,6 +206,9 @@ public class GameController : MonoBehaviour {
 				touchCount = 1;
 				touchBegan = false;
 				touchPosition = Input.mousePosition;
+			} else {
+				// A release clears touchBegan, so a one-frame click leaves no begun touch behind.
+				touchBegan = false;
 			}
 
 			if (Input.GetMouseButtonDown (0)) {

@@ -21,6 +21,13 @@ public class JobTests
 		Assert.Equal("Penguin", GameController.Penguin.name);
 		Assert.True(Play.sound.musicSource.isPlaying);
 		Assert.True(Play.sound.ambientSource.isPlaying);
+
+		// A menu without its penguin still reads the input.
+		Engine.scenes[0] = () => { Scenes.Menu(); GameObject.Find("Penguin").SetActive(false); };
+		Application.LoadLevel(0);
+		Input.mouseHeld = true;
+		Assert.Empty(Play.Errors(() => Engine.Run(0.1f)));
+		Assert.Equal(1, GameController.touchCount);
 	}
 
 	[Fact]
@@ -67,6 +74,21 @@ public class JobTests
 		Assert.True(ui.help.activeSelf && ui.gameUI.enabled);
 		Play.Hold(0.02f);
 		Assert.False(ui.help.activeSelf || ui.startHelp.activeSelf);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void A_quick_tap_on_play_leaves_the_help_up_until_the_next_tap(bool touch)
+	{
+		var ui = Play.Level();
+		GameController.instance.TouchInput = touch;
+		Play.Tap(touch, () => ui.PlayButton());
+		Engine.Run(0.1f);
+		Assert.True(ui.help.activeSelf);
+
+		Play.Tap(touch);
+		Assert.False(ui.help.activeSelf);
 	}
 
 	[Fact]

@@ -48,6 +48,19 @@ static class Play
 		Engine.Frame();
 	}
 
+	/// <summary>A press of one frame by the mouse or a touch; onRelease runs as the release comes, as a UI button's click does.</summary>
+	public static void Tap(bool touch, Action onRelease = null)
+	{
+		Input.mouseHeld = !touch;
+		Input.touches = touch ? new[] { new Touch { phase = TouchPhase.Began } } : new Touch[0];
+		Engine.Frame();
+		Input.mouseHeld = false;
+		Input.touches = touch ? new[] { new Touch { phase = TouchPhase.Ended } } : new Touch[0];
+		if(onRelease != null) onRelease();
+		Engine.Frame();
+		Input.touches = new Touch[0];
+	}
+
 	public static void Key(KeyCode key)
 	{
 		Input.PressKey(key);
