@@ -201,14 +201,12 @@ public class GameController : MonoBehaviour {
 			// The mouse branch fakes a single touch and takes its delta from the change in cursor
 			// position since the last frame.
 			curMousePos = Input.mousePosition;
+			// touchBegan stays true for the press frame only, even after a one-frame click.
+			touchBegan = false;
 
 			if (Input.GetMouseButton(0)) {
 				touchCount = 1;
-				touchBegan = false;
 				touchPosition = Input.mousePosition;
-			} else {
-				// A release clears touchBegan, so a one-frame click leaves no begun touch behind.
-				touchBegan = false;
 			}
 
 			if (Input.GetMouseButtonDown (0)) {
