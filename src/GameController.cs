@@ -251,7 +251,7 @@ public class GameController : MonoBehaviour {
 			// Best score is stored per level under the key "<level>levelStat"; a missing key reads
 			// as 0.
 			if (totalScore > PlayerPrefs.GetInt(currentLevel + "levelStat")) {
-				PlayerPrefs.SetInt(currentLevel + "levelStat", (int)totalScore);
+				PlayerPrefs.SetInt(currentLevel + "levelStat", totalScore);
                 newHighScore = true;
             }
 				

@@ -52,7 +52,7 @@ public class PlayerCamera : MonoBehaviour {
 	/// Offsets are divided by the aspect ratio, so narrower screens pull the camera further back.
 	/// </summary>
 	void Start() {
-		aspect = (float)Screen.width / (float)Screen.height;
+		aspect = (float)Screen.width / Screen.height;
 		OffsetZ = OffsetZ * k / aspect;
 		maxOffsetZ = maxOffsetZ * k / aspect;
 
