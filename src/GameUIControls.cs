@@ -231,8 +231,7 @@ public class GameUIControls : MonoBehaviour {
 	}
 	
 	public void NextLevel(){
-		int levelCount = Application.levelCount;
-		if (GameController.currentLevel < levelCount - 1) {
+		if (GameController.currentLevel < Application.levelCount - 1) {
 			loading.SetActive(true);
 			Application.LoadLevel(GameController.currentLevel + 1);
 		}
