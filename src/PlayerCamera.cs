@@ -30,7 +30,7 @@ public class PlayerCamera : MonoBehaviour {
 	private float timer = 0;
 	private float Height, Ymin,Ymax; // Обмежувачі для камери
 
-	public static PlayerCamera.CamStates CameraState;
+	public static CamStates CameraState;
 	public enum CamStates {
 		free,
 		follow,
