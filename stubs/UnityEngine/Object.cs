@@ -141,9 +141,9 @@ namespace UnityEngine
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
 
-		public void SendMessage(string methodName)
+		public void SendMessage(string methodName, object value = null)
 		{
-			foreach(var b in components.OfType<MonoBehaviour>().ToArray()) Engine.Send(b, methodName, null);
+			foreach(var b in components.OfType<MonoBehaviour>().ToArray()) Engine.Send(b, methodName, value);
 		}
 
 		public static GameObject Find(string name)

@@ -149,7 +149,7 @@ namespace UnityEngine
 		static void Send(Collider target, string message, object arg)
 		{
 			if(!target || !target.gameObject.activeInHierarchy || target.gameObject.pendingDestroy) return;
-			foreach(MonoBehaviour b in target.gameObject.components.OfType<MonoBehaviour>().ToArray()) Engine.Send(b, message, arg);
+			target.gameObject.SendMessage(message, arg);
 		}
 
 		static Collision Hit(Collider other, Collider self)
